@@ -1,0 +1,97 @@
+using UnityEngine;
+using Xunit;
+using static Scene;
+
+public class MissionTests
+{
+    [Fact]
+    public void LevelStartShowsVehiclesAndBriefing()
+    {
+        var level = Scene.Start(1);
+        var player = Car("Bulldozer");
+        var second = Make("Loader", active: false);
+        level.Mission.player = player;
+        level.Mission.driver = Make("Driver");
+        level.Mission.playerPosition = At(5, 0, 2, 90);
+        level.Mission.secondPlayer = second;
+        level.Mission.secondPlayerPosition = At(-3, 1, 0);
+        level.Mission.driveControls = Make("DriveControls", active: false);
+        Engine.Run(0.6f);
+
+        Assert.Equal(new Vector3(5, 0, 2), player.transform.position);
+        Assert.Equal(90, player.transform.eulerAngles.y, 3);
+        Assert.True(second.activeSelf);
+        Assert.Equal(new Vector3(-3, 1, 0), second.transform.position);
+        Assert.True(player.Controls());
+        Assert.True(level.Mission.driveControls.activeSelf);
+        Assert.True(level.Mission.missionPanel.activeSelf);
+        Assert.Equal("Story 1", level.Story);
+
+        Time.timeScale = 0;
+        level.Mission.HideBriefening();
+        Assert.Equal(1, Time.timeScale);
+        Engine.Run(0.4f);
+        Assert.True(level.Mission.missionPanel.activeSelf);
+        Engine.Run(0.2f);
+        Assert.Equal(1601, level.Mission.panelChild.transform.localPosition.y);
+        Assert.False(level.Mission.missionPanel.activeSelf);
+    }
+
+    [Fact]
+    public void NoDriverNoControlAndLevelSevenHasNoBriefing()
+    {
+        var level = Scene.Start(7);
+        var player = Car("FireBrigade");
+        level.Mission.player = player;
+        level.Mission.playerPosition = At(0, 0, 0);
+        Engine.Run(0.1f);
+        Assert.False(player.Controls());
+        Assert.False(level.Mission.missionPanel.activeSelf);
+        Assert.Equal("", level.Story);
+    }
+
+    [Fact]
+    public void ProgressMovesToLevelComplete()
+    {
+        var level = Scene.Start(2, 3);
+        Engine.Run(0.1f);
+        Assert.True(level.Progress.progressBar.activeSelf);
+        Assert.Equal("0%", level.Text);
+        foreach (var expected in new[] { "33%", "66%", "100%" })
+        {
+            level.Progress.Progress(100);
+            Engine.Run(1.9f);
+            Assert.False(level.Complete);
+            Engine.Run(0.2f);
+            Assert.Equal(expected, level.Text);
+            Assert.Equal(int.Parse(expected.TrimEnd('%')), (int)(level.Progress.fillImage.fillAmount * 100));
+        }
+        Assert.True(level.Complete);
+    }
+
+    [Fact]
+    public void LevelTenShowsCreditsAndPanelsShow()
+    {
+        var level = Scene.Start(10);
+        level.Progress.zalrefenCredits = Make("Credits", active: false);
+        level.Progress.allControls = Make("AllControls");
+        level.Progress.craneConstrols = Make("CraneControls");
+        var car = Car("Crane");
+        car.GetComponent<AudioSource>().enabled = true;
+        Engine.Run(0.1f);
+        level.Progress.Progress(100);
+        Engine.Run(4.5f);
+        Assert.True(level.Progress.zalrefenCredits.activeSelf);
+        Assert.False(level.Progress.allControls.activeSelf);
+        Assert.False(level.Progress.craneConstrols.activeSelf);
+        Assert.False(car.GetComponent<AudioSource>().enabled);
+        Assert.False(level.Complete);
+
+        level.Manager.BlinkingScreen();
+        Assert.True(level.Manager.blinkingScreen.activeSelf);
+        Engine.Run(1.6f);
+        Assert.False(level.Manager.blinkingScreen.activeSelf);
+        level.Manager.GameOver();
+        Assert.True(level.Manager.gameOverPanel.activeSelf);
+    }
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The engine's state is shared, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Makes a level's objects and wires them the way its scene would.</summary>
+static class Scene
+{
+    public static GameObject Make(string name, Transform parent = null, string tag = "Untagged", bool active = true)
+    {
+        var g = new GameObject(name) { tag = tag };
+        g.transform.parent = parent;
+        g.SetActive(active);
+        return g;
+    }
+
+    public static Transform At(float x, float y, float z, float turn = 0)
+    {
+        var t = Make("Position").transform;
+        t.position = new Vector3(x, y, z);
+        t.rotation = Quaternion.Euler(0, turn, 0);
+        return t;
+    }
+
+    public static GameObject Car(string name, bool control = false, Transform parent = null)
+    {
+        var car = Make(name, parent);
+        car.AddComponent<RCC_CarControllerV3>().canControl = control;
+        car.AddComponent<Rigidbody>();
+        car.AddComponent<AudioSource>().enabled = false;
+        Make("Driver", car.transform, active: false);
+        return car;
+    }
+
+    public static bool Controls(this GameObject car) => car.GetComponent<RCC_CarControllerV3>().canControl;
+
+    public static Collider Trigger(string name, string tag = "Untagged", Transform parent = null) =>
+        Make(name, parent, tag).AddComponent<BoxCollider>();
+
+    /// <summary>Resets the engine and makes the level's frame: mission, progress bar, game manager, camera.</summary>
+    public static Level Start(int level, int tasks = 1)
+    {
+        Engine.Reset();
+        Preferences.Instance.Level = level;
+        var l = new Level();
+        l.Mission = Make("MissionAI").AddComponent<MissionAI>();
+        l.Mission.taskToDo = tasks;
+        l.Mission.levelStory = "Story " + level;
+        l.Mission.missionPanel = Make("MissionPanel", active: false);
+        l.Mission.panelChild = Make("PanelChild", l.Mission.missionPanel.transform);
+        l.Mission.txtStory = Make("Story", l.Mission.panelChild.transform).AddComponent<Text>();
+        l.Progress = Make("ProgressBar").AddComponent<ProgressBar>();
+        l.Progress.progressBar = Make("Bar", active: false);
+        l.Progress.progressCount = Make("Count").AddComponent<Text>();
+        l.Progress.fillImage = Make("Fill").AddComponent<Image>();
+        l.Manager = Make("GameManager").AddComponent<GameManager>();
+        l.Manager.blinkingScreen = Make("Blink", active: false);
+        l.Manager.levelCompletePanel = Make("LevelComplete", active: false);
+        l.Manager.gameOverPanel = Make("GameOver", active: false);
+        l.Camera = Make("Camera").AddComponent<com.ootii.Cameras.CameraController>();
+        return l;
+    }
+}
+
+class Level
+{
+    public MissionAI Mission;
+    public ProgressBar Progress;
+    public GameManager Manager;
+    public com.ootii.Cameras.CameraController Camera;
+    public string Text => Progress.progressCount.text;
+    public string Story => Mission.txtStory.text;
+    public bool Complete => Manager.levelCompletePanel.activeSelf;
+}
