@@ -36,7 +36,7 @@ namespace DG.Tweening
             if (!target)
                 return false;
             elapsed += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-            float t = duration <= 0 ? 1 : Math.Min(elapsed / duration, 1);
+            float t = elapsed >= duration - 1e-4f ? 1 : elapsed / duration;
             apply(ease == Ease.Linear ? t : t * (2 - t));
             onUpdate?.Invoke();
             if (t < 1)

@@ -80,7 +80,7 @@ namespace UnityEngine
         {
             double d = rad * 180 / Math.PI % 360;
             if (d < 0) d += 360;
-            return d >= 359.99995 ? 0 : (float)d;
+            return d >= 359.99995 || d == 0 ? 0 : (float)d;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => From(Num.Quaternion.Multiply(a.N, b.N));
