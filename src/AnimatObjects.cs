@@ -25,6 +25,12 @@ public class AnimatObjects : MonoBehaviour
     public float moveValue = 0.44f;
     void Start()
     {
+        // The base scale and the renderer are read before the effects start, so the blink keeps
+        // the real scale.
+        xValue = this.gameObject.transform.localScale.x;
+        zValue = this.gameObject.transform.localScale.z;
+        yValue = this.gameObject.transform.localScale.y;
+        blinkObject = this.gameObject.GetComponent<MeshRenderer>();
         if(blinking)
         {
             BlinkingObject();
@@ -41,14 +47,6 @@ public class AnimatObjects : MonoBehaviour
         {
             AnimateUpDown();
         }
-        // The base scale is read after the effects have started, so BlinkingObject's first tween
-        // targets the field defaults of 1, 1, 1 rather than the real scale.
-        xValue = this.gameObject.transform.localScale.x;
-        zValue = this.gameObject.transform.localScale.z;
-        yValue = this.gameObject.transform.localScale.y;
-        // The renderer is cached here, after BlinkingObject starts, which works only because its
-        // first material swap waits for a 0.2 second tween to finish.
-        blinkObject = this.gameObject.GetComponent<MeshRenderer>();
        
     }
 

@@ -241,6 +241,16 @@ public class Buildozer : MonoBehaviour {
 
 
     }
+    /// <summary>
+    /// Pulses the bulldozer's controls down to 0.9 and back to 1; Start repeats it every 3 seconds.
+    /// </summary>
+    void AnimateButton()
+    {
+        buildozerControls.transform.DOScale(0.9f, 0.5f).OnComplete(() => {
+            buildozerControls.transform.DOScale(1f, 0.5f);
+        });
+    }
+
     public IEnumerator Normal()
     {
         yield return new WaitForSeconds(6f);

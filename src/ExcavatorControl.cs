@@ -75,11 +75,9 @@ public class ExcavatorControl : MonoBehaviour {
                     }
                     
                 }
-                
+                // Set only for a PickAble. Later contacts load nothing until DropObject clears it.
+                picked = true;
             }
-            // This is set for any collider staying in the trigger while pickNow is on. Later
-            // contacts load nothing until DropObject clears it.
-            picked = true;
         }
     }
     void OnTriggerEnter(Collider other)

@@ -62,9 +62,8 @@ public class MobileTowerCrane : MonoBehaviour {
             hook.transform.position = followPoint.transform.position;
             hook.transform.rotation = followPoint.transform.rotation;
 
-            // Keeps the rope upright by discarding x and z rotation; this is not a normalized
-            // quaternion.
-            rope.transform.rotation = new Quaternion(0, rope.transform.rotation.y, 0, 0);
+            // Keeps the rope upright by discarding x and z rotation, keeping its turn (y and w).
+            rope.transform.rotation = new Quaternion(0, rope.transform.rotation.y, 0, rope.transform.rotation.w);
 
             // The motor sound plays whenever any axis is moving.
             if(StateBody == 1 || StateBody == -1 || StateLBow == 1 || StateLBow == -1 || StateExtexShrink == 1 || StateExtexShrink == -1 || DownUpStat == 1 || DownUpStat == -1)
