@@ -8,33 +8,15 @@ public class BuildozerTests
 {
     static Buildozer Bulldozer()
     {
-        var car = Car("Bulldozer", control: true);
-        var b = car.AddComponent<Buildozer>();
-        b.front = Make("Front", car.transform);
-        b.hand = Make("Hand", b.front.transform);
+        var b = Car("Bulldozer", control: true).Add<Buildozer>();
         b.handAngleMax = 40;
-        b.silencerParticles = Make("Exhaust", car.transform, active: false);
         b.loadParticles = b.unloadParticles = Make("Dust", tag: "Dust");
-        b.handMesh = Make("HandMesh", b.hand.transform, active: false);
-        b.level9Position = At(40, 0, 40).gameObject;
-        b.container1 = Make("Container1");
-        b.container2 = Make("Container2", active: false);
-        b.upcomingSand = Make("UpcomingSand", active: false);
+        b.container1.SetActive(true);
         b.loader = Car("Loader");
-        b.freeRegCame = Make("FreeCam");
         b.freeRegCame.AddComponent<FreeLookCam>();
-        b.playerCam = Make("PlayerCam", active: false);
         b.playerCam.AddComponent<RCC_Camera>();
-        b.buildozerControls = b.buldozerControls = Make("BulldozerControls");
-        b.driveControls = Make("DriveControls", active: false);
-        b.animatObject = Make("Animat", active: false);
-        b.loaderSand = Make("LoaderSand", active: false);
-        b.arrows3 = Make("Arrows3", active: false);
-        b.level6Arrows = Make("Level6Arrows", active: false);
+        b.buildozerControls.SetActive(true);
         b.mixture = Car("Mixture");
-        b.mixturePositio = At(10, 0, -10).gameObject;
-        b.mixtureControls = Make("MixtureControls", active: false);
-        b.activForMixturelevel9 = Make("ForMixture", active: false);
         return b;
     }
 
@@ -92,5 +74,41 @@ public class BuildozerTests
         b.GetComponent<RCC_CarControllerV3>().gasInput = 0;
         Engine.Run(0.1f);
         Assert.False(b.silencerParticles.activeSelf);
+    }
+
+    [Fact]
+    public void BulldozerHandsOverAtEachLevelsCount()
+    {
+        foreach (var (number, loads) in new[] { (3, 2), (4, 2), (6, 8) })
+        {
+            Scene.Start(number);
+            var b = Bulldozer();
+            Loads(loads);
+            Engine.Run(0.1f);
+            b.UnloadFront();
+            Assert.Equal(loads, b.totalObjects);
+            Dump(b);
+            Assert.True(b.upcomingSand.activeSelf);
+            Engine.Run(2.1f);
+            Assert.Equal(number != 4, b.loader.Controls());
+            Assert.Equal(number == 4, b.gameObject.Controls());
+            Assert.Equal(number != 4, b.playerCam.GetComponent<RCC_Camera>().playerCar == b.loader.transform);
+        }
+
+        var level = Scene.Start(9);
+        var m = Bulldozer();
+        m.level9Position.transform.position = new Vector3(40, 0, 40);
+        Loads(17);
+        Engine.Run(0.1f);
+        Assert.Equal(new Vector3(40, 0, 40), m.transform.position);
+        Assert.False(m.gameObject.Controls());
+        Assert.True(m.gameObject.isStatic && m.animatObject.activeSelf);
+        Dump(m);
+        Assert.Equal("Fill the are with help of Mixture", level.Story);
+        Engine.Run(2.6f);
+        Assert.True(m.mixture.Controls());
+        Assert.Equal(m.mixturePositio.transform.position, m.mixture.transform.position);
+        Assert.Same(m.mixture.transform, m.freeRegCame.GetComponent<FreeLookCam>().Target);
+        Assert.False(m.upcomingSand.activeSelf);
     }
 }

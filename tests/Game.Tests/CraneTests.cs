@@ -67,4 +67,105 @@ public class CraneTests
         c.SendMessage("OnTriggerEnter", Trigger("Destroyer"));
         Assert.True(level.Manager.gameOverPanel.activeSelf);
     }
+
+    [Fact]
+    public void MobileCraneHidesControlsInLevelsOneAndTwoAndHoldsWhenStopped()
+    {
+        foreach (var number in new[] { 1, 2 })
+        {
+            Scene.Start(number);
+            var c = MobileCrane();
+            c.operatingControls.SetActive(true);
+            c.stop = true;
+            c.StateBody = 1;
+            Engine.Run(0.1f);
+            Assert.False(c.operatingControls.activeSelf);
+            Assert.Equal(Vector3.zero, c.hook.transform.position);
+            Assert.Equal(0, c.body.localEulerAngles.y);
+            Assert.False(c.audioSource.enabled);
+        }
+    }
+
+    public static CranController TowerCrane()
+    {
+        var c = Make("TowerCrane").Add<CranController>();
+        c.audioSource = c.gameObject.AddComponent<AudioSource>();
+        (c.minRotatePart, c.maxRotatePart) = (-45, 45);
+        c.scrollPart.parent = c.rotatPart;
+        c.scrollPart.localPosition = new Vector3(0, 0, 50);
+        c.hookPosition.parent = c.scrollPart;
+        c.basePoint.position = new Vector3(1, 2, 3);
+        return c;
+    }
+
+    [Fact]
+    public void TowerCraneTurnsRunsTrolleyAndWindsRope()
+    {
+        Scene.Start(3);
+        var c = TowerCrane();
+        Engine.Run(0.1f);
+        Assert.True(c.controls.activeSelf);
+        c.StateRotatPart = 1;
+        c.StateScroll = 1;
+        Engine.Run(3);
+        Assert.True(c.audioSource.enabled);
+        Assert.InRange(c.rotatPart.localEulerAngles.y, 45, 45.4);
+        Assert.InRange(c.scrollPart.localPosition.z, 55.86, 55.97);
+        Assert.Equal(c.hookPosition.position, c.hook.transform.position);
+        Assert.Equal(new Vector3(1, 2, 3), c.base1.transform.position);
+        c.StateScroll = -1;
+        Engine.Run(11);
+        Assert.InRange(c.scrollPart.localPosition.z, 3.89, 4);
+        c.StateRotatPart = c.StateScroll = 0;
+
+        c.DownPointerDown();
+        Engine.Run(4);
+        Assert.InRange(c.rope.transform.localScale.y, 0.05, 0.1);
+        c.DownPointerUp();
+        Engine.Run(0.1f);
+        Assert.False(c.audioSource.enabled);
+        c.UpPointerDown();
+        Engine.Run(5);
+        c.UpPointerUp();
+        Assert.InRange(c.rope.transform.localScale.y, 10.6, 10.67);
+    }
+
+    [Fact]
+    public void TowerCraneHidesControlsInLevelTwoAndStopsAtTheTrolleyLimit()
+    {
+        Scene.Start(2);
+        var c = TowerCrane();
+        c.controls.SetActive(true);
+        c.stop = true;
+        c.StateRotatPart = 1;
+        Engine.Run(0.1f);
+        Assert.False(c.controls.activeSelf);
+        Assert.Equal(0, c.rotatPart.localEulerAngles.y);
+        Assert.Equal(Vector3.zero, c.base1.transform.position);
+        c.stop = false;
+        c.scrollPart.localPosition = new Vector3(0, 0, 56);
+        c.StateScroll = 1;
+        c.DownPointerDown();
+        Engine.Run(0.1f);
+        Assert.Equal(Vector3.one, c.rope.transform.localScale);
+    }
+
+    [Fact]
+    public void TouchSticksSetCraneAndCannonStatesAtFullDeflection()
+    {
+        Scene.Start(3);
+        var freak = Make("Freak").AddComponent<FreakManager>();
+        freak.Crane = Make("Crane").AddComponent<CranController>();
+        freak.mobilerTowerCrane = Make("Mobile").AddComponent<MobileTowerCrane>();
+        freak.fireBrigade = Make("Fire").AddComponent<FireBrigade>();
+        var axes = new[] { "SCranRotateHor", "SCranRotateVer", "MobilerCranRH", "MobilerCraneRV", "MobilerCraneLH", "MobilerCraneLV", "FireHorizantal", "FireVertical" };
+        var values = new[] { 1, -1, 0.9f, 1, -1, -0.9f, 1, -1 };
+        for (int i = 0; i < axes.Length; i++)
+            ControlFreak2.CF2Input.SetAxis(axes[i], values[i]);
+        freak.SendMessage("Update");
+        Assert.Equal((1, -1), (freak.Crane.StateRotatPart, freak.Crane.StateScroll));
+        var m = freak.mobilerTowerCrane;
+        Assert.Equal((0, 1, -1, 0), (m.StateBody, m.StateLBow, m.StateExtexShrink, m.DownUpStat));
+        Assert.Equal((1, -1), (freak.fireBrigade.stateLeftRigh, freak.fireBrigade.stateUpDown));
+    }
 }

@@ -73,4 +73,38 @@ public class ExcavatorTests
         Engine.Run(0.1f);
         Assert.True(level.Manager.gameOverPanel.activeSelf);
     }
+
+    [Fact]
+    public void ExcavatorLevelFourKeepsHeapAndJointsStayInLimits()
+    {
+        var level = Scene.Start(4, 2);
+        var ex = Excavator();
+        var heap = Trigger("Heap", "PickAble");
+        var rock = Trigger("Rock", "PickAble").gameObject;
+        rock.AddComponent<Rigidbody>();
+        Engine.Run(0.1f);
+        Assert.False(ex.operatingControls.activeSelf);
+        ex.SendMessage("OnCollisionEnter", new Collision(rock));
+        Assert.Null(rock.transform.parent);
+
+        Curl(ex, -1, 0.1f);
+        ex.SendMessage("OnTriggerStay", heap);
+        ex.SendMessage("OnTriggerStay", Trigger("Thrower"));
+        Curl(ex, 1, 2.5f);
+        Engine.Run(2);
+        Assert.True(heap != null);
+        Assert.Equal("50%", level.Text);
+        Curl(ex, -1, 2);
+        ex.SendMessage("OnCollisionEnter", new Collision(rock));
+        Engine.Run(0.1f);
+        Assert.Same(ex.pickObjectsParent.transform, rock.transform.parent);
+        Assert.False(rock.GetComponent<BoxCollider>().enabled);
+        Assert.Null(rock.GetComponent<Rigidbody>());
+
+        (ex.StateBody, ex.StateLBow, ex.StateArm) = (1, -1, 1);
+        Engine.Run(2);
+        Assert.InRange(ex.body.localEulerAngles.y, 30, 30.8);
+        Assert.InRange(ex.lBow.localEulerAngles.z, 339.4, 340);
+        Assert.InRange(ex.arm.localEulerAngles.z, 10, 10.4);
+    }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -19,9 +20,14 @@ static class Scene
     public static Transform At(float x, float y, float z, float turn = 0)
     {
         var t = Make("Position").transform;
+        t.SetPositionAndTurn(x, y, z, turn);
+        return t;
+    }
+
+    public static void SetPositionAndTurn(this Transform t, float x, float y, float z, float turn)
+    {
         t.position = new Vector3(x, y, z);
         t.rotation = Quaternion.Euler(0, turn, 0);
-        return t;
     }
 
     public static GameObject Car(string name, bool control = false, Transform parent = null)
@@ -32,6 +38,18 @@ static class Scene
         car.AddComponent<AudioSource>().enabled = false;
         Make("Driver", car.transform, active: false);
         return car;
+    }
+
+    /// <summary>Adds the script and fills each unset object field with a new, hidden object named after it.</summary>
+    public static T Add<T>(this GameObject g) where T : MonoBehaviour, new()
+    {
+        var c = g.AddComponent<T>();
+        foreach (var f in typeof(T).GetFields().Where(f => f.GetValue(c) == null))
+            if (f.FieldType == typeof(GameObject))
+                f.SetValue(c, Make(f.Name, active: false));
+            else if (f.FieldType == typeof(Transform))
+                f.SetValue(c, Make(f.Name).transform);
+        return c;
     }
 
     public static bool Controls(this GameObject car) => car.GetComponent<RCC_CarControllerV3>().canControl;
