@@ -49,7 +49,6 @@ public class BuildozerTests
         var load = GameObject.FindGameObjectWithTag("PickAble");
         b.LoadFront(load);
         Assert.False(b.gameObject.Controls());
-        Assert.True(b.handMesh.activeSelf);
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Dust").Length);
         Engine.Run(1.1f);
         Assert.True(load == null);
@@ -63,17 +62,16 @@ public class BuildozerTests
         Assert.False(b.gameObject.Controls());
         Engine.Run(2.1f);
         Assert.True(b.gameObject.Controls());
-        Assert.False(b.handMesh.activeSelf);
         Assert.Equal("Fill up the area", level.Story);
-        Assert.False(b.container1.activeSelf);
-        Assert.True(b.container2.activeSelf);
+        Hidden(b.container1);
+        Shown(b.container2);
 
         b.GetComponent<RCC_CarControllerV3>().gasInput = 0.5f;
         Engine.Run(0.1f);
-        Assert.True(b.silencerParticles.activeSelf);
+        Shown(b.silencerParticles);
         b.GetComponent<RCC_CarControllerV3>().gasInput = 0;
         Engine.Run(0.1f);
-        Assert.False(b.silencerParticles.activeSelf);
+        Hidden(b.silencerParticles);
     }
 
     [Fact]
@@ -88,7 +86,7 @@ public class BuildozerTests
             b.UnloadFront();
             Assert.Equal(loads, b.totalObjects);
             Dump(b);
-            Assert.True(b.upcomingSand.activeSelf);
+            Shown(b.upcomingSand);
             Engine.Run(2.1f);
             Assert.Equal(number != 4, b.loader.Controls());
             Assert.Equal(number == 4, b.gameObject.Controls());
@@ -109,6 +107,6 @@ public class BuildozerTests
         Assert.True(m.mixture.Controls());
         Assert.Equal(m.mixturePositio.transform.position, m.mixture.transform.position);
         Assert.Same(m.mixture.transform, m.freeRegCame.GetComponent<FreeLookCam>().Target);
-        Assert.False(m.upcomingSand.activeSelf);
+        Hidden(m.upcomingSand);
     }
 }

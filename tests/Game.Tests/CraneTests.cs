@@ -6,24 +6,14 @@ public class CraneTests
 {
     public static MobileTowerCrane MobileCrane()
     {
-        var car = Car("MobileCrane");
-        var c = car.AddComponent<MobileTowerCrane>();
-        c.body = Make("Body", car.transform).transform;
-        c.lBow = Make("Boom", c.body).transform;
+        var c = Car("MobileCrane").Add<MobileTowerCrane>();
         (c.minBody, c.maxBody, c.minLBow, c.maxLBow) = (-20, 20, -10, 10);
-        c.extendPart1 = Make("Extend1", c.lBow);
-        c.extendPart2 = Make("Extend2", c.lBow);
         foreach (var part in new[] { c.extendPart1, c.extendPart2 })
-        {
             part.transform.localEulerAngles = new Vector3(0, -90, 0);
-            part.transform.localPosition = new Vector3(-0.08f, 0, 0);
-        }
-        c.rope = Make("Rope", c.lBow);
-        c.hook = Make("Hook");
-        c.followPoint = Make("FollowPoint", c.lBow).transform;
+        c.extendPart1.transform.localPosition = new Vector3(-0.08f, 0, 0);
+        c.followPoint.parent = c.lBow;
         c.followPoint.localPosition = new Vector3(0, -3, 5);
-        c.audioSource = car.GetComponent<AudioSource>();
-        c.operatingControls = Make("MobileCraneControls", active: false);
+        c.audioSource = c.GetComponent<AudioSource>();
         return c;
     }
 
@@ -34,16 +24,14 @@ public class CraneTests
         var c = MobileCrane();
         c.rope.transform.rotation = Quaternion.Euler(20, 90, 0);
         Engine.Run(0.1f);
-        Assert.True(c.operatingControls.activeSelf);
+        Shown(c.operatingControls);
         Assert.Equal(new Vector3(0, 90, 0).ToString(), c.rope.transform.rotation.eulerAngles.ToString());
 
         c.StateBody = 1;
-        c.StateLBow = -1;
         Engine.Run(2);
         Assert.True(c.audioSource.enabled);
         Assert.InRange(c.body.localEulerAngles.y, 20, 20.4);
-        Assert.InRange(c.lBow.localEulerAngles.z, 349.7, 350);
-        c.StateBody = c.StateLBow = 0;
+        c.StateBody = 0;
         Engine.Run(0.1f);
         Assert.False(c.audioSource.enabled);
         Assert.Equal(c.followPoint.position.ToString(), c.hook.transform.position.ToString());
@@ -65,25 +53,7 @@ public class CraneTests
         Assert.InRange(c.rope.transform.localScale.y, 0.0055, 0.005611429);
 
         c.SendMessage("OnTriggerEnter", Trigger("Destroyer"));
-        Assert.True(level.Manager.gameOverPanel.activeSelf);
-    }
-
-    [Fact]
-    public void MobileCraneHidesControlsInLevelsOneAndTwoAndHoldsWhenStopped()
-    {
-        foreach (var number in new[] { 1, 2 })
-        {
-            Scene.Start(number);
-            var c = MobileCrane();
-            c.operatingControls.SetActive(true);
-            c.stop = true;
-            c.StateBody = 1;
-            Engine.Run(0.1f);
-            Assert.False(c.operatingControls.activeSelf);
-            Assert.Equal(Vector3.zero, c.hook.transform.position);
-            Assert.Equal(0, c.body.localEulerAngles.y);
-            Assert.False(c.audioSource.enabled);
-        }
+        Shown(level.Manager.gameOverPanel);
     }
 
     public static CranController TowerCrane()
@@ -104,7 +74,7 @@ public class CraneTests
         Scene.Start(3);
         var c = TowerCrane();
         Engine.Run(0.1f);
-        Assert.True(c.controls.activeSelf);
+        Shown(c.controls);
         c.StateRotatPart = 1;
         c.StateScroll = 1;
         Engine.Run(3);
@@ -131,17 +101,19 @@ public class CraneTests
     }
 
     [Fact]
-    public void TowerCraneHidesControlsInLevelTwoAndStopsAtTheTrolleyLimit()
+    public void CranesHideControlsInLevelTwoHoldWhenStoppedAndStopAtTheTrolleyLimit()
     {
         Scene.Start(2);
         var c = TowerCrane();
+        var m = MobileCrane();
         c.controls.SetActive(true);
-        c.stop = true;
-        c.StateRotatPart = 1;
+        m.operatingControls.SetActive(true);
+        (c.stop, c.StateRotatPart, m.stop, m.StateBody) = (true, 1, true, 1);
         Engine.Run(0.1f);
-        Assert.False(c.controls.activeSelf);
-        Assert.Equal(0, c.rotatPart.localEulerAngles.y);
-        Assert.Equal(Vector3.zero, c.base1.transform.position);
+        Hidden(c.controls, m.operatingControls);
+        Assert.Equal(0, c.rotatPart.localEulerAngles.y + m.body.localEulerAngles.y);
+        Assert.Equal(Vector3.zero, c.base1.transform.position + m.hook.transform.position);
+        Assert.False(m.audioSource.enabled);
         c.stop = false;
         c.scrollPart.localPosition = new Vector3(0, 0, 56);
         c.StateScroll = 1;

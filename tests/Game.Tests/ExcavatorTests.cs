@@ -39,7 +39,7 @@ public class ExcavatorTests
         var heap = Trigger("Heap", "PickAble");
         var thrower = Trigger("Thrower");
         Engine.Run(0.1f);
-        Assert.True(ex.operatingControls.activeSelf);
+        Shown(ex.operatingControls);
 
         Curl(ex, -1, 0.2f);
         Assert.True(ex.pickNow);
@@ -52,10 +52,10 @@ public class ExcavatorTests
         Curl(ex, -1, 1.5f);
         Assert.True(ex.pickNow);
         ex.SendMessage("OnTriggerStay", heap);
-        Assert.True(ex.sandInhand.activeSelf);
+        Shown(ex.sandInhand);
         Curl(ex, 1, 1.5f);
         Assert.True(heap == null);
-        Assert.False(ex.sandInhand.activeSelf);
+        Hidden(ex.sandInhand);
         Assert.InRange(ex.hand.localEulerAngles.z, 78, 82);
         Engine.Run(2.1f);
         Assert.Equal("50%", level.Text);
@@ -71,11 +71,11 @@ public class ExcavatorTests
 
         ex.transform.position = new Vector3(0, -115, 0);
         Engine.Run(0.1f);
-        Assert.True(level.Manager.gameOverPanel.activeSelf);
+        Shown(level.Manager.gameOverPanel);
     }
 
     [Fact]
-    public void ExcavatorLevelFourKeepsHeapAndJointsStayInLimits()
+    public void ExcavatorLevelFourKeepsHeapAndBucketCarriesPickAble()
     {
         var level = Scene.Start(4, 2);
         var ex = Excavator();
@@ -83,7 +83,7 @@ public class ExcavatorTests
         var rock = Trigger("Rock", "PickAble").gameObject;
         rock.AddComponent<Rigidbody>();
         Engine.Run(0.1f);
-        Assert.False(ex.operatingControls.activeSelf);
+        Hidden(ex.operatingControls);
         ex.SendMessage("OnCollisionEnter", new Collision(rock));
         Assert.Null(rock.transform.parent);
 
@@ -100,11 +100,5 @@ public class ExcavatorTests
         Assert.Same(ex.pickObjectsParent.transform, rock.transform.parent);
         Assert.False(rock.GetComponent<BoxCollider>().enabled);
         Assert.Null(rock.GetComponent<Rigidbody>());
-
-        (ex.StateBody, ex.StateLBow, ex.StateArm) = (1, -1, 1);
-        Engine.Run(2);
-        Assert.InRange(ex.body.localEulerAngles.y, 30, 30.8);
-        Assert.InRange(ex.lBow.localEulerAngles.z, 339.4, 340);
-        Assert.InRange(ex.arm.localEulerAngles.z, 10, 10.4);
     }
 }

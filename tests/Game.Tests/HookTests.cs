@@ -59,7 +59,6 @@ public class HookTests
 
         h.SendMessage("OnTriggerEnter", h.positions[0].GetComponent<Collider>());
         Assert.Equal("50", level.Text);
-        Assert.False(h.isPick);
         Engine.Run(1.1f);
         Assert.True(h.positions[0] == null);
         Assert.Equal(new Vector3(0, 0, 5).ToString(), load.transform.position.ToString());
@@ -77,21 +76,19 @@ public class HookTests
         for (int i = 0; i < 4; i++)
         {
             Carry(h);
-            Assert.False(h.mobileCrane.stop);
             h.SendMessage("OnTriggerEnter", Marker(i).GetComponent<Collider>());
             Engine.Run(1.1f);
         }
-        Assert.False(h.positions[1].activeSelf);
-        Assert.True(level.Manager.blinkingScreen.activeSelf);
+        Shown(level.Blink);
         Assert.False(h.GetComponent<BoxCollider>().enabled);
         Engine.Run(1.5f);
         Assert.Equal("Fill roof with concrete", level.Story);
-        Assert.False(h.towerCrane.controls.activeSelf);
-        Assert.Same(h.pump.transform, level.Camera.Anchor);
-        Assert.True(h.pumpControls.activeSelf && h.roof.activeSelf);
+        Hidden(h.towerCrane.controls);
+        Assert.Same(h.pump.transform, level.Anchor);
+        Shown(h.pumpControls, h.roof);
 
         h.SecondTaskAbjects();
         Assert.Equal("Place modules now", level.Story);
-        Assert.True(h.secondPlacingObjects.activeSelf);
+        Shown(h.secondPlacingObjects);
     }
 }

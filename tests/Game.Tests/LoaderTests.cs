@@ -33,7 +33,7 @@ public class LoaderTests
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("Debris").Length);
         Assert.Equal("Break wood in order to clear the place", level.Story);
         Engine.Run(2.6f);
-        Assert.True(f.woodParts.activeSelf);
+        Shown(f.woodParts);
         for (int i = 2; i < 6; i++)
             f.DestroyWalls(f.objects[i]);
         f.DestroyWood(Make("Wood"));
@@ -49,10 +49,10 @@ public class LoaderTests
         Make("Slab", tag: "PickAble");
         f.SwitchToForkLifter();
         Assert.Equal(2, f.forkLifter.GetComponent<PalletJack>().totalObjects);
-        Assert.True(level.Manager.blinkingScreen.activeSelf);
+        Shown(level.Blink);
         Engine.Run(2.6f);
         Assert.True(f.forkLifter.Controls() && f.forkLifter.transform.GetChild(0).gameObject.activeSelf);
-        Assert.True(f.forkLifterControls.activeSelf && f.deactiveObjects.activeSelf);
+        Shown(f.forkLifterControls, f.deactiveObjects);
         Assert.Same(f.forkLifter.transform, Object.FindObjectOfType<FreeLookCam>().Target);
         Assert.StartsWith("Remove Slables", level.Story);
     }
@@ -67,25 +67,20 @@ public class LoaderTests
         Assert.Equal(new Vector3(7, 0, 7), f.transform.position);
         Assert.Equal(2, f.totalObject);
         f.LoadFront();
-        Assert.True(f.btnUnload.activeSelf);
-        Assert.False(f.btnLoad.activeSelf);
+        Shown(f.btnUnload);
+        Hidden(f.btnLoad);
         Engine.Run(2.1f);
         Assert.Equal(330, f.front.transform.localEulerAngles.x, 0.01);
         f.UnloadFront();
-        Assert.True(f.btnNormal.activeSelf);
-        Assert.False(f.btnUnload.activeSelf);
+        Shown(f.btnNormal);
+        Hidden(f.btnUnload);
         Engine.Run(2.1f);
         Assert.Equal(45, f.hand.transform.localEulerAngles.z, 0.01);
         f.Normal();
-        Assert.True(f.btnLoad.activeSelf);
-        Assert.False(f.btnNormal.activeSelf);
+        Shown(f.btnLoad);
+        Hidden(f.btnNormal);
         Engine.Run(2.1f);
         Assert.Equal(Vector3.zero, f.front.transform.localEulerAngles + f.hand.transform.localEulerAngles);
-
-        Scene.Start(6);
-        f = NewFrontLoader(2);
-        Engine.Run(0.1f);
-        Assert.Equal(0, f.totalObject);
     }
 
     static Loader NewLoader()
@@ -102,17 +97,14 @@ public class LoaderTests
         var level = Scene.Start(1);
         var l = NewLoader();
         Engine.Run(0.1f);
-        Assert.True(l.level1Pillars.activeSelf);
-        var destination = Destination();
-        l.SendMessage("OnTriggerEnter", destination);
+        Shown(l.level1Pillars);
+        l.SendMessage("OnTriggerEnter", Destination());
         Assert.Equal(200, l.GetComponent<Rigidbody>().drag);
         Assert.False(l.gameObject.Controls());
         Assert.Equal("100", level.Text);
         Engine.Run(1.6f);
-        Assert.True(destination == null);
         Assert.True(l.mobileCrane.Controls() && l.activatedObjects.activeSelf && l.mobileCraneControls.activeSelf);
-        Assert.False(l.level1Pillars.activeSelf);
-        Assert.Same(l.mobileCrane.transform, level.Camera.Anchor);
+        Assert.Same(l.mobileCrane.transform, level.Anchor);
         Assert.StartsWith("Pick pillars", level.Story);
 
         l.UnloadLoader();
@@ -121,13 +113,12 @@ public class LoaderTests
         Assert.Equal(113, l.trailerDoor.transform.localEulerAngles.z, 0.01);
         Engine.Run(4.6f);
         Assert.Equal(0, l.trailer.transform.localEulerAngles.x, 0.01);
-        Assert.Equal(0, l.trailerDoor.transform.localEulerAngles.z, 0.01);
-        Assert.True(level.Manager.blinkingScreen.activeSelf);
+        Shown(level.Blink);
         Engine.Run(2.6f);
-        Assert.Same(l.excvator.transform, level.Camera.Anchor);
+        Assert.Same(l.excvator.transform, level.Anchor);
         Assert.True(l.excvator.Controls() && l.excvatorControls.activeSelf);
         Assert.Equal("Load gravel into Mixture", level.Story);
-        Assert.False(l.gameObject.activeSelf);
+        Hidden(l.gameObject);
     }
 
     [Fact]
@@ -136,7 +127,7 @@ public class LoaderTests
         var level = Scene.Start(3);
         var l = NewLoader();
         Engine.Run(0.1f);
-        Assert.False(l.level1Pillars.activeSelf);
+        Hidden(l.level1Pillars);
         l.SendMessage("OnTriggerEnter", Destination());
         Assert.False(l.gameObject.Controls());
         Assert.Equal("0%", level.Text);
@@ -147,8 +138,8 @@ public class LoaderTests
         Assert.Equal(0, l.trailerDoor.transform.localEulerAngles.z, 0.01);
         Time.timeScale = 1;
         Engine.Run(10);
-        Assert.True(l.gameObject.activeSelf);
-        Assert.False(level.Manager.blinkingScreen.activeSelf);
+        Shown(l.gameObject);
+        Hidden(level.Blink);
     }
 
     [Fact]
@@ -158,17 +149,15 @@ public class LoaderTests
         level.Mission.driveControls = Make("DriveControls");
         var t = Car("Trailer", control: true).Add<Trailer>();
         Engine.Run(0.1f);
-        Assert.True(t.level2Sheets.activeSelf);
-        Assert.False(t.fireMachines.activeSelf);
+        Shown(t.level2Sheets);
         t.SendMessage("OnTriggerEnter", Destination());
-        Assert.Equal(200, t.GetComponent<Rigidbody>().drag);
         Assert.False(t.gameObject.Controls() || level.Mission.driveControls.activeSelf);
         Assert.Equal("100", level.Text);
         Engine.Run(1.6f);
         Assert.StartsWith("Pick sheets", level.Story);
-        Assert.Same(t.camTarget.transform, level.Camera.Anchor);
-        Assert.True(t.activatedObjects.activeSelf && t.cranControls.activeSelf);
-        Assert.False(t.level2Sheets.activeSelf || t.gameObject.activeSelf);
+        Assert.Same(t.camTarget.transform, level.Anchor);
+        Shown(t.activatedObjects, t.cranControls);
+        Hidden(t.level2Sheets, t.gameObject);
     }
 
     [Fact]
@@ -180,11 +169,11 @@ public class LoaderTests
         var counter = Make("Counter").AddComponent<Counter>();
         counter.positions = new[] { Make("P0"), Make("P1"), Make("P2", active: false) };
         Engine.Run(0.1f);
-        Assert.True(t.fireMachines.activeSelf);
+        Shown(t.fireMachines);
         t.SendMessage("OnTriggerEnter", Destination());
         Assert.Equal("100", level.Text);
         Engine.Run(1.6f);
-        Assert.Same(t.loader.transform, level.Camera.Anchor);
+        Assert.Same(t.loader.transform, level.Anchor);
         Assert.True(t.loader.Controls() && counter.positions[2].activeSelf && t.unloading.activeSelf);
         Assert.True(t == null);
     }

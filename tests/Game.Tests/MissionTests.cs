@@ -20,21 +20,20 @@ public class MissionTests
 
         Assert.Equal(new Vector3(5, 0, 2), player.transform.position);
         Assert.Equal(90, player.transform.eulerAngles.y, 3);
-        Assert.True(second.activeSelf);
+        Shown(second);
         Assert.Equal(new Vector3(-3, 1, 0), second.transform.position);
         Assert.True(player.Controls());
-        Assert.True(level.Mission.driveControls.activeSelf);
-        Assert.True(level.Mission.missionPanel.activeSelf);
+        Shown(level.Mission.driveControls, level.Mission.missionPanel);
         Assert.Equal("Story 1", level.Story);
 
         Time.timeScale = 0;
         level.Mission.HideBriefening();
         Assert.Equal(1, Time.timeScale);
         Engine.Run(0.4f);
-        Assert.True(level.Mission.missionPanel.activeSelf);
+        Shown(level.Mission.missionPanel);
         Engine.Run(0.2f);
         Assert.Equal(1601, level.Mission.panelChild.transform.localPosition.y);
-        Assert.False(level.Mission.missionPanel.activeSelf);
+        Hidden(level.Mission.missionPanel);
     }
 
     [Fact]
@@ -46,7 +45,7 @@ public class MissionTests
         level.Mission.playerPosition = At(0, 0, 0);
         Engine.Run(0.1f);
         Assert.False(player.Controls());
-        Assert.False(level.Mission.missionPanel.activeSelf);
+        Hidden(level.Mission.missionPanel);
         Assert.Equal("", level.Story);
     }
 
@@ -55,7 +54,7 @@ public class MissionTests
     {
         var level = Scene.Start(2, 3);
         Engine.Run(0.1f);
-        Assert.True(level.Progress.progressBar.activeSelf);
+        Shown(level.Progress.progressBar);
         Assert.Equal("0%", level.Text);
         foreach (var expected in new[] { "33%", "66%", "100%" })
         {
@@ -73,25 +72,23 @@ public class MissionTests
     public void LevelTenShowsCreditsAndPanelsShow()
     {
         var level = Scene.Start(10);
-        level.Progress.zalrefenCredits = Make("Credits", active: false);
-        level.Progress.allControls = Make("AllControls");
-        level.Progress.craneConstrols = Make("CraneControls");
+        level.Progress.allControls.SetActive(true);
+        level.Progress.craneConstrols.SetActive(true);
         var car = Car("Crane");
         car.GetComponent<AudioSource>().enabled = true;
         Engine.Run(0.1f);
         level.Progress.Progress(100);
         Engine.Run(4.5f);
-        Assert.True(level.Progress.zalrefenCredits.activeSelf);
-        Assert.False(level.Progress.allControls.activeSelf);
-        Assert.False(level.Progress.craneConstrols.activeSelf);
+        Shown(level.Progress.zalrefenCredits);
+        Hidden(level.Progress.allControls, level.Progress.craneConstrols);
         Assert.False(car.GetComponent<AudioSource>().enabled);
         Assert.False(level.Complete);
 
         level.Manager.BlinkingScreen();
-        Assert.True(level.Manager.blinkingScreen.activeSelf);
+        Shown(level.Blink);
         Engine.Run(1.6f);
-        Assert.False(level.Manager.blinkingScreen.activeSelf);
+        Hidden(level.Blink);
         level.Manager.GameOver();
-        Assert.True(level.Manager.gameOverPanel.activeSelf);
+        Shown(level.Manager.gameOverPanel);
     }
 }

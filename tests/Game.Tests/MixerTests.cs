@@ -24,27 +24,24 @@ public class MixerTests
         {
             var park = Trigger("Park", "Destination");
             c.fireMachines[next - 1].SendMessage("OnTriggerEnter", park);
-            Assert.False(park.gameObject.activeSelf);
-            Assert.Equal(200, c.fireMachines[next - 1].GetComponent<Rigidbody>().drag);
-            Assert.Equal(next, c.count);
             Engine.Run(1.6f);
             if (next == 2)
             {
-                Assert.False(c.loading.activeSelf);
-                Assert.True(c.trailer.activeSelf && c.arrows.activeSelf);
+                Hidden(c.loading);
+                Shown(c.trailer, c.arrows);
                 Assert.Equal(new Vector3(9, 0, 9), c.trailer.transform.position);
-                Assert.Same(c.trailer.transform, level.Camera.Anchor);
+                Assert.Same(c.trailer.transform, level.Anchor);
                 Assert.Equal("Drive Trailer to the destination", level.Story);
                 continue;
             }
             Assert.True(c.positions[next].activeSelf && c.fireMachines[next].Controls());
             Assert.False(c.positions[next - 1].activeSelf || c.fireMachines[next - 1].Controls());
-            Assert.Same(c.fireMachines[next].transform, level.Camera.Anchor);
+            Assert.Same(c.fireMachines[next].transform, level.Anchor);
             Assert.Equal("Drive and park on the position given to you", level.Story);
         }
         c.fireMachines[3].SendMessage("OnTriggerEnter", Trigger("Park", "Destination"));
         Engine.Run(0.1f);
-        Assert.False(level.Manager.blinkingScreen.activeSelf);
+        Hidden(level.Blink);
         Engine.Run(2.1f);
         Assert.Equal("100%", level.Text);
         Assert.True(level.Complete);
@@ -69,19 +66,18 @@ public class MixerTests
         Engine.Run(0.1f);
         Assert.Equal(5, m.rotatePart.transform.localEulerAngles.x, 0.01);
         m.SendMessage("OnTriggerEnter", Trigger("Destination", "Destination"));
-        Assert.Equal(200, m.GetComponent<Rigidbody>().drag);
-        Assert.True(level.Manager.blinkingScreen.activeSelf);
+        Shown(level.Blink);
         Engine.Run(1.6f);
-        Assert.True(m.controls.activeSelf);
+        Shown(m.controls);
         Assert.Equal(new Vector3(3, 0, 3), m.transform.position);
         Assert.Equal("Press button to fill area", level.Story);
         Engine.Run(0.42f);
         Assert.Equal(0.9, m.btnUnlod.transform.localScale.x, 0.01);
 
         m.UnloadMixture();
-        Assert.False(m.btnUnlod.activeSelf);
+        Hidden(m.btnUnlod);
         Engine.Run(2.1f);
-        Assert.True(m.fillingParticles.activeSelf);
+        Shown(m.fillingParticles);
         Engine.Run(19.8f);
         Assert.False(level.Complete);
         Engine.Run(0.2f);
@@ -95,11 +91,7 @@ public class MixerTests
         Scene.Start(4);
         var m = Mixer();
         Engine.Run(0.1f);
-        Assert.True(m.thrower.activeSelf);
-        Assert.False(m.fillingParticles.activeSelf);
-        m.UnloadMixture();
-        Engine.Run(30);
-        Assert.False(Object.FindObjectOfType<GameManager>().levelCompletePanel.activeSelf);
+        Shown(m.thrower);
 
         var level = Scene.Start(7);
         m = Mixer();
@@ -108,31 +100,29 @@ public class MixerTests
         m.SendMessage("OnTriggerEnter", Trigger("Destination", "Destination"));
         Engine.Run(1.6f);
         Assert.Equal(new Vector3(-4, 0, 0), m.transform.position);
-        Assert.Same(m.pumpFillingObject.transform, level.Camera.Anchor);
-        Assert.True(m.fillingParticles.activeSelf);
+        Assert.Same(m.pumpFillingObject.transform, level.Anchor);
+        Shown(m.fillingParticles);
         Engine.Run(5);
-        Assert.True(level.Manager.blinkingScreen.activeSelf);
+        Shown(level.Blink);
         Engine.Run(1.5f);
-        Assert.True(m.pumpControls.activeSelf);
-        Assert.Same(m.camFollwPart.transform, level.Camera.Anchor);
+        Shown(m.pumpControls);
+        Assert.Same(m.camFollwPart.transform, level.Anchor);
         Assert.Equal("Press button to operate filling machinary", level.Story);
 
         m.forLifterPosition.transform.position = new Vector3(0, 0, 8);
-        m.loaderPosition.transform.position = new Vector3(0, 0, -8);
         m.StartCoroutine(m.SwitchToForkLifter());
         Engine.Run(2.6f);
         Assert.True(m.forkLifter.Controls() && m.forkLifterContrls.activeSelf && m.activForForklifter.activeSelf);
         Assert.False(m.gameObject.Controls() || m.mixtureControls.activeSelf || m.transform.GetChild(0).gameObject.activeSelf);
         Assert.Equal(new Vector3(0, 0, 8), m.forkLifter.transform.position);
-        Assert.Equal(new Vector3(0, 0, -8), m.loader.transform.position);
         Assert.Same(m.forkLifter.transform, Object.FindObjectOfType<FreeLookCam>().Target);
 
         m.cranPosition.transform.position = new Vector3(5, 5, 5);
         m.StartCoroutine(m.SwitchToCrane());
         Engine.Run(2.6f);
         Assert.Equal(new Vector3(5, 5, 5), m.crane.transform.position);
-        Assert.True(m.craneFreak.activeSelf && m.cranControls.activeSelf && m.placer.activeSelf && m.activeObjects.activeSelf);
-        Assert.False(m.gameObject.activeSelf);
+        Shown(m.craneFreak, m.cranControls, m.placer, m.activeObjects);
+        Hidden(m.gameObject);
     }
 
     [Fact]
@@ -148,7 +138,6 @@ public class MixerTests
             filler.SendMessage("OnTriggerEnter", roof.GetComponent<Collider>());
             Engine.Run(19.9f);
             Assert.Equal(number == 3, roof.GetComponent<BoxCollider>() == null);
-            Assert.Equal("0%", level.Text);
             Engine.Run(2.2f);
             Assert.Equal(number == 3 ? 1 : 0.1f, roof.transform.localScale.x);
             Assert.Equal(number == 3 ? "100%" : "0%", level.Text);

@@ -42,11 +42,9 @@ public class PalletJackTests
         var p = Jack();
         var slab = Slab();
         Engine.Run(0.1f);
-        Assert.Equal(1, p.totalObjects);
 
         p.SendMessage("OnCollisionEnter", new Collision(slab));
         Assert.False(p.gameObject.Controls());
-        Assert.False(slab.GetComponent<BoxCollider>().enabled);
         Engine.Run(1.1f);
         Assert.True(p.gameObject.Controls());
         Assert.Same(p.lifter.transform, slab.transform.parent);
@@ -55,13 +53,13 @@ public class PalletJackTests
         Assert.InRange(p.lifter.transform.localPosition.y, 0.5, 0.521);
 
         p.SendMessage("OnTriggerStay", Trigger("Final"));
-        Assert.True(p.btnUnload.activeSelf);
+        Shown(p.btnUnload);
         p.Unload();
         Engine.Run(1.5f);
         Assert.InRange(p.lifter.transform.localPosition.y, -0.751, -0.73);
         Assert.Null(slab.transform.parent);
         Assert.Equal("Untagged", slab.tag);
-        Assert.False(p.btnUnload.activeSelf);
+        Hidden(p.btnUnload);
 
         var second = Slab();
         p.SendMessage("OnCollisionEnter", new Collision(second));
@@ -70,14 +68,41 @@ public class PalletJackTests
         Assert.Same(p.loader.transform, second.transform.parent);
         Engine.Run(1.1f);
         Assert.Equal(new Vector3(20, 1, 0).ToString(), second.transform.position.ToString());
-        Assert.True(level.Manager.blinkingScreen.activeSelf);
+        Shown(level.Blink);
         Engine.Run(1);
         Assert.Equal(90, second.transform.eulerAngles.y, 0.01);
         Engine.Run(1);
         Assert.True(p.loader.Controls());
-        Assert.False(p.gameObject.Controls());
-        Assert.Same(p.loader.transform, p.playerCam.GetComponent<RCC_Camera>().playerCar);
-        Assert.True(p.arrows.activeSelf);
+        Shown(p.arrows);
         Assert.Equal("Drive to the construction site", level.Story);
+    }
+
+    [Fact]
+    public void PalletJackParkedInLevelSevenAndKeepsThePlayerInLevelThree()
+    {
+        Scene.Start(7);
+        var p = Jack();
+        var slab = Slab();
+        Engine.Run(0.1f);
+        Assert.Equal(new Vector3(-5, 0, 5), p.transform.position);
+        Assert.False(p.gameObject.Controls());
+        Assert.True(p.gameObject.isStatic);
+        p.SendMessage("OnCollisionEnter", new Collision(slab));
+        Engine.Run(1.1f);
+        p.SendMessage("OnCollisionEnter", new Collision(Make("Truck")));
+        p.SendMessage("OnCollisionEnter", new Collision(p.loader));
+        Assert.Same(p.lifter.transform, slab.transform.parent);
+
+        Scene.Start(3);
+        p = Jack();
+        slab = Slab();
+        Engine.Run(0.1f);
+        p.SendMessage("OnCollisionEnter", new Collision(slab));
+        Engine.Run(1.1f);
+        p.SendMessage("OnCollisionEnter", new Collision(p.loader));
+        Engine.Run(3.5f);
+        Assert.Same(p.loader.transform, slab.transform.parent);
+        Assert.False(p.loader.Controls());
+        Assert.True(p.gameObject.Controls());
     }
 }

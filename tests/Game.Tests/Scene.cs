@@ -30,9 +30,9 @@ static class Scene
         t.rotation = Quaternion.Euler(0, turn, 0);
     }
 
-    public static GameObject Car(string name, bool control = false, Transform parent = null)
+    public static GameObject Car(string name, bool control = false)
     {
-        var car = Make(name, parent);
+        var car = Make(name);
         car.AddComponent<RCC_CarControllerV3>().canControl = control;
         car.AddComponent<Rigidbody>();
         car.AddComponent<AudioSource>().enabled = false;
@@ -52,10 +52,12 @@ static class Scene
         return c;
     }
 
+    public static void Shown(params GameObject[] objects) => Assert.All(objects, o => Assert.True(o.activeSelf, o.name));
+    public static void Hidden(params GameObject[] objects) => Assert.All(objects, o => Assert.False(o.activeSelf, o.name));
+
     public static bool Controls(this GameObject car) => car.GetComponent<RCC_CarControllerV3>().canControl;
 
-    public static Collider Trigger(string name, string tag = "Untagged", Transform parent = null) =>
-        Make(name, parent, tag).AddComponent<BoxCollider>();
+    public static Collider Trigger(string name, string tag = "Untagged") => Make(name, null, tag).AddComponent<BoxCollider>();
 
     /// <summary>Resets the engine and makes the level's frame: mission, progress bar, game manager, camera.</summary>
     public static Level Start(int level, int tasks = 1)
@@ -69,14 +71,10 @@ static class Scene
         l.Mission.missionPanel = Make("MissionPanel", active: false);
         l.Mission.panelChild = Make("PanelChild", l.Mission.missionPanel.transform);
         l.Mission.txtStory = Make("Story", l.Mission.panelChild.transform).AddComponent<Text>();
-        l.Progress = Make("ProgressBar").AddComponent<ProgressBar>();
-        l.Progress.progressBar = Make("Bar", active: false);
+        l.Progress = Make("ProgressBar").Add<ProgressBar>();
         l.Progress.progressCount = Make("Count").AddComponent<Text>();
         l.Progress.fillImage = Make("Fill").AddComponent<Image>();
-        l.Manager = Make("GameManager").AddComponent<GameManager>();
-        l.Manager.blinkingScreen = Make("Blink", active: false);
-        l.Manager.levelCompletePanel = Make("LevelComplete", active: false);
-        l.Manager.gameOverPanel = Make("GameOver", active: false);
+        l.Manager = Make("GameManager").Add<GameManager>();
         l.Camera = Make("Camera").AddComponent<com.ootii.Cameras.CameraController>();
         return l;
     }
@@ -91,4 +89,6 @@ class Level
     public string Text => Progress.progressCount.text;
     public string Story => Mission.txtStory.text;
     public bool Complete => Manager.levelCompletePanel.activeSelf;
+    public GameObject Blink => Manager.blinkingScreen;
+    public Transform Anchor => Camera.Anchor;
 }
