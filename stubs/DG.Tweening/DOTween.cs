@@ -72,8 +72,21 @@ namespace DG.Tweening
         void Update()
         {
             foreach (var tween in tweens.ToArray())
-                if (!tween.Step())
+            {
+                bool alive;
+                try
+                {
+                    alive = tween.Step();
+                }
+                catch (Exception e)
+                {
+                    // As the package does, an error in a callback is logged and kills only its tween.
+                    Debug.LogError(e);
+                    alive = false;
+                }
+                if (!alive)
                     tweens.Remove(tween);
+            }
         }
     }
 
