@@ -42,11 +42,13 @@ namespace UnityEngine
             return (T)map[original];
         }
 
+        /// <summary>A component's fields to copy; a clone's scripts still get their own Start.</summary>
         static IEnumerable<FieldInfo> Fields(Type t)
         {
             for (; t != typeof(Component) && t != null; t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    yield return f;
+                    if (f.DeclaringType != typeof(MonoBehaviour))
+                        yield return f;
         }
 
         /// <summary>The first live component of type T on an active object.</summary>
