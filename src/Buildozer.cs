@@ -107,12 +107,12 @@ public class Buildozer : MonoBehaviour {
         this.gameObject.GetComponent<RCC_CarControllerV3>().canControl = false;
     }
     /// <summary>
-    /// Runs only while empty; load turns true only after both arm rotations finish, so a second
-    /// call during the scoop sequence runs the scoop again.
+    /// Runs only while empty and not already scooping; isStart stays true from the scoop until the
+    /// dump, so a second object touched meanwhile is left in place.
     /// </summary>
     public void LoadFront(GameObject other)
     {
-         if(!load)
+         if(!load && !isStart)
         {
             // Driving is locked until the hand has closed, then unlocked for the carry.
             gameObject.GetComponent<RCC_CarControllerV3>().canControl = false;
@@ -136,11 +136,12 @@ public class Buildozer : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only counts a dump while loaded; the counter drops at once, before the hand animation.
+    /// Only counts a dump while loaded and not already dumping; the counter drops at once, before
+    /// the hand animation.
     /// </summary>
     public void UnloadFront()
     {
-        if(load)
+        if(load && isStart)
         {
             totalObjects--;
             print("Total Objects: " + totalObjects);
@@ -157,8 +158,8 @@ public class Buildozer : MonoBehaviour {
                 Destroy(particles, 5);
                 handMesh.SetActive(false);
           
-                // Normal resets the arm after 6 seconds; load clears right away, so a new scoop
-                // can start before the reset.
+                // Normal resets the arm after 6 seconds unless a new scoop has started by then;
+                // load clears right away, so a new scoop can start before the reset.
                 StartCoroutine(Normal());
                 load = false;
                 if (Preferences.Instance.Level == 1)
@@ -254,6 +255,8 @@ public class Buildozer : MonoBehaviour {
     public IEnumerator Normal()
     {
         yield return new WaitForSeconds(6f);
+        if (isStart)
+            yield break;
         front.transform.DOLocalRotate(new Vector3(0, 0, 0), 2, RotateMode.Fast);
         hand.transform.DOLocalRotate(new Vector3(0, 0, 0), 2, RotateMode.Fast);
     }

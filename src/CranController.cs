@@ -90,9 +90,9 @@ public class CranController : MonoBehaviour
                     }
                     else
                     {
-                        // At the trolley limit the method returns, so hook movement is skipped
-                        // that step even while a hook button is held.
-                        return;
+                        // At the trolley limit the trolley stops; a held hook button still moves
+                        // the hook.
+                        break;
                     }
                     break;
                 case -1:
@@ -102,7 +102,7 @@ public class CranController : MonoBehaviour
                     }
                     else
                     {
-                        return;
+                        break;
                     }
                     break;
             }

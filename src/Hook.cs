@@ -71,11 +71,11 @@ public class Hook : MonoBehaviour {
             placingObject.transform.parent = null;
             Transform empty = other.transform.GetChild(0).transform;
             Destroy(other.gameObject);
+            GameObject placed = placingObject;
             placingObject.transform.DOMove(empty.transform.position, 1f);
             placingObject.transform.DORotate(empty.transform.rotation.eulerAngles, 1f).OnComplete(() =>
             {
-                placingObject.gameObject.GetComponent<BoxCollider>().enabled = true;
-                placingObject = null;
+                placed.gameObject.GetComponent<BoxCollider>().enabled = true;
                 count++;
                 if (Preferences.Instance.Level == 2)
                 {
@@ -104,6 +104,7 @@ public class Hook : MonoBehaviour {
             // Progress is reported as soon as the marker is reached, before the 1 s placement
             // tween ends.
             FindObjectOfType<ProgressBar>().Progress(100);
+            placingObject = null;
             isPick = false;
         }
     }

@@ -140,7 +140,7 @@ public class PalletJack : MonoBehaviour {
         else if (other.gameObject.tag == "Loader" && other.gameObject.name == "Loader")
         {            
             // The reference is cleared straight after the tweens start, so a second touch with the
-            // loader does nothing.
+            // loader does nothing, and the jack can pick the next load.
             if (myObject)
             {
                 myObject.transform.parent = other.transform;
@@ -158,6 +158,7 @@ public class PalletJack : MonoBehaviour {
                     }       
                 });
                 myObject = null;
+                picked = false;
             }
         }
         else if (other.gameObject.name == "Truck" && myObject)        

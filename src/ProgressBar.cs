@@ -47,7 +47,7 @@ public class ProgressBar : MonoBehaviour
             progressCount.text = (int)(fillImage.fillAmount * 100f) + "%";
 
             // completeValue is a percentage threshold; callers pass 100 to finish only on the last
-            // task.
+            // task. Completion is scheduled once, not on every step of the fill.
             if (percentage >= completeValue)
             {
                 // Level 10 shows credits and silences the car instead of completing the level.
@@ -58,7 +58,7 @@ public class ProgressBar : MonoBehaviour
                     craneConstrols.SetActive(false);                    
                     FindObjectOfType<RCC_CarControllerV3>().gameObject.GetComponent<AudioSource>().enabled = false;
                 }
-                else
+                else if (!IsInvoking("WaitInComplete"))
                     Invoke("WaitInComplete", 2f);
             }
         }).WaitForCompletion();

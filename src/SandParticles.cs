@@ -26,7 +26,8 @@ public class SandParticles : MonoBehaviour
         if (other.gameObject.name == "Fire")
         {
             particles = other.GetComponent<ParticleSystem>();
-            particles.maxParticles = Mathf.RoundToInt(reduceValue);
+            // Each collision takes reduceValue of the fire's particle cap, at least one particle.
+            particles.maxParticles -= Mathf.CeilToInt(particles.maxParticles * reduceValue);
 
             var em = particles.emission;
 

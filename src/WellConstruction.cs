@@ -66,14 +66,14 @@ public class WellConstruction : MonoBehaviour
             return;
         }
 
-        // Levels 6 and 7 start completion once n reaches 176 or 159, without waiting for every
-        // child.
+        // Levels 6 and 7 complete once n reaches 176 or 159, and place no further child.
         if (Preferences.Instance.Level == 6 )
         {
             if (n >= 176)
             {                
                 StartCoroutine(WaitForComplete());
                 placingPrefab.SetActive(false);
+                return;
             }
         }
         else if (Preferences.Instance.Level == 7 )
@@ -82,6 +82,7 @@ public class WellConstruction : MonoBehaviour
             {
                 StartCoroutine(WaitForComplete());
                 placingPrefab.SetActive(false);
+                return;
             }
         }
 

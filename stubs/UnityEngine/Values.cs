@@ -110,5 +110,6 @@ namespace UnityEngine
     {
         public static float Abs(float f) => Math.Abs(f);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
+        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
     }
 }

@@ -48,6 +48,7 @@ public class BuildozerTests
 
         var load = GameObject.FindGameObjectWithTag("PickAble");
         b.LoadFront(load);
+        b.LoadFront(GameObject.FindGameObjectsWithTag("PickAble")[1]);
         Assert.False(b.gameObject.Controls());
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Dust").Length);
         Engine.Run(1.1f);
@@ -57,6 +58,7 @@ public class BuildozerTests
         Assert.Equal(305, b.hand.transform.localEulerAngles.x, 0.01);
         Assert.True(b.gameObject.Controls());
 
+        b.UnloadFront();
         b.UnloadFront();
         Assert.Equal(3, b.totalObjects);
         Assert.False(b.gameObject.Controls());

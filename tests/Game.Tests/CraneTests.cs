@@ -119,7 +119,8 @@ public class CraneTests
         c.StateScroll = 1;
         c.DownPointerDown();
         Engine.Run(0.1f);
-        Assert.Equal(Vector3.one, c.rope.transform.localScale);
+        Assert.Equal(56, c.scrollPart.localPosition.z);
+        Assert.Equal(8.75, c.rope.transform.localScale.y, 0.001);
     }
 
     [Fact]

@@ -13,11 +13,13 @@ public class FireTests
         return f;
     }
 
-    static ParticleSystem Fire()
+    static ParticleSystem Fire(int cap = 6)
     {
         var fire = Make("Fire");
         fire.AddComponent<BoxCollider>();
-        return fire.AddComponent<ParticleSystem>();
+        var particles = fire.AddComponent<ParticleSystem>();
+        particles.maxParticles = cap;
+        return particles;
     }
 
     [Fact]
@@ -26,7 +28,7 @@ public class FireTests
         var level = Scene.Start(5);
         var f = Truck();
         var water = Make("Water").AddComponent<SandParticles>();
-        var fire = Fire();
+        var fire = Fire(7);
         Engine.Run(0.1f);
         (f.stateLeftRigh, f.stateUpDown) = (-1, 1);
         Engine.Run(4);
@@ -39,6 +41,8 @@ public class FireTests
         f.StartWatering();
         Shown(f.particles);
 
+        water.SendMessage("OnParticleCollision", fire.gameObject);
+        Assert.True(fire.emission.enabled);
         water.SendMessage("OnParticleCollision", fire.gameObject);
         Engine.Run(2.1f);
         Assert.True(destination == null);

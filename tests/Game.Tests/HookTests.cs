@@ -59,7 +59,8 @@ public class HookTests
 
         h.SendMessage("OnTriggerEnter", h.positions[0].GetComponent<Collider>());
         Assert.Equal("50", level.Text);
-        Engine.Run(1.1f);
+        Carry(h);
+        Engine.Run(0.5f);
         Assert.True(h.positions[0] == null);
         Assert.Equal(new Vector3(0, 0, 5).ToString(), load.transform.position.ToString());
         Assert.Equal(90, load.transform.eulerAngles.y, 0.01);

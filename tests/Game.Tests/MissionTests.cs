@@ -66,6 +66,9 @@ public class MissionTests
             Assert.Equal(int.Parse(expected.TrimEnd('%')), (int)(level.Progress.fillImage.fillAmount * 100));
         }
         Assert.True(level.Complete);
+        level.Manager.levelCompletePanel.SetActive(false);
+        Engine.Run(0.5f);
+        Assert.False(level.Complete);
     }
 
     [Fact]

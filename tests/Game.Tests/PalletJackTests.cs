@@ -104,5 +104,7 @@ public class PalletJackTests
         Assert.Same(p.loader.transform, slab.transform.parent);
         Assert.False(p.loader.Controls());
         Assert.True(p.gameObject.Controls());
+        p.SendMessage("OnCollisionEnter", new Collision(Slab()));
+        Assert.False(p.gameObject.Controls());
     }
 }
