@@ -102,10 +102,9 @@ public class ExcavatorControl : MonoBehaviour {
             {
                 if (picked != true)
                 {// to avoid picking other objects too
-                    Rigidbody rB = other.gameObject.GetComponent<Rigidbody>() as Rigidbody;
                     // Removing the Rigidbody stops physics from pulling the load away from the
                     // bucket parent. The disabled collider stops further contacts.
-                    Destroy(rB);
+                    Destroy(other.gameObject.GetComponent<Rigidbody>());
                     pickObject = other.gameObject;
                     pickObject.gameObject.GetComponent<BoxCollider>().enabled = false;
                     pickObject.gameObject.transform.parent = pickObjectsParent.transform;
@@ -117,7 +116,7 @@ public class ExcavatorControl : MonoBehaviour {
     }
 
     private void PickSand(GameObject other) {
-       GameObject particles= Instantiate(sandParticles, other.transform.position, Quaternion.identity) as GameObject;
+       GameObject particles= Instantiate(sandParticles, other.transform.position, Quaternion.identity);
         Destroy(particles, 3f);
         sandInhand.SetActive(true);
     }
@@ -132,7 +131,7 @@ public class ExcavatorControl : MonoBehaviour {
             picked = false;
             if (Preferences.Instance.Level == 2 || Preferences.Instance.Level == 4)
             {
-                GameObject particles = Instantiate(sandParticles, sandInhand.transform.position, Quaternion.identity) as GameObject;
+                GameObject particles = Instantiate(sandParticles, sandInhand.transform.position, Quaternion.identity);
                 Destroy(particles, 3f);
                 sandInhand.SetActive(false);
                 FindObjectOfType<ProgressBar>().Progress(100);

@@ -65,7 +65,7 @@ public class FrontLoader : MonoBehaviour
     }
     public void DestroyWalls(GameObject other)
     {
-        GameObject brick = Instantiate(bricksPrefab, other.transform.position, Quaternion.identity) as GameObject;
+        Instantiate(bricksPrefab, other.transform.position, Quaternion.identity);
         Destroy(other.gameObject);
         totalObject--;
         // Level 5 moves on to the wood step when exactly 4 counted objects remain.
@@ -82,7 +82,7 @@ public class FrontLoader : MonoBehaviour
     }
     public void DestroyWood(GameObject other)
     {
-        GameObject wood = Instantiate(woodPrefab, other.transform.position, Quaternion.identity) as GameObject;
+        GameObject wood = Instantiate(woodPrefab, other.transform.position, Quaternion.identity);
         Destroy(wood, 2);
         Destroy(other.gameObject);
         totalObject--;
@@ -103,7 +103,7 @@ public class FrontLoader : MonoBehaviour
         // BreakStones uses the same counter, so destroying stones also shifts the thresholds
         // above.
         totalObject--;
-        GameObject stonesPart = Instantiate(breakStonePrefab, other.transform.position, Quaternion.identity) as GameObject;
+        Instantiate(breakStonePrefab, other.transform.position, Quaternion.identity);
     }
     IEnumerator SwitchToExcvator() {
         yield return new WaitForSeconds(2.0f);

@@ -28,7 +28,7 @@ public class LevelSevenAnimations : MonoBehaviour {
 
     void BlastNow()
     {
-        GameObject newBody = Instantiate(instantiateBody, position.transform.position, Quaternion.identity) as GameObject;
+        Instantiate(instantiateBody, position.transform.position, Quaternion.identity);
         // The marker is destroyed after spawning, so BlastNow must run only once or position will
         // be missing.
         Destroy(position.gameObject);

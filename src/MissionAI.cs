@@ -72,7 +72,7 @@ public class MissionAI : MonoBehaviour
         else
         {
             ShowBriefening();
-            txtStory.text = levelStory.ToString();
+            txtStory.text = levelStory;
         }
         
 

@@ -29,7 +29,7 @@ public class ProgressBar : MonoBehaviour
 
         // currCount is 0 here, so the bar starts at 0 %.
         percentage = currCount / totalObjects;
-        progressCount.text = (percentage + "%").ToString();
+        progressCount.text = percentage + "%";
 
         fillImage.fillAmount = percentage / 100f;
     }
@@ -38,7 +38,7 @@ public class ProgressBar : MonoBehaviour
     {
         currCount++;
         // Example with 3 tasks: the calls give 33.3, 66.7 and 100.
-        percentage = ((float)currCount / (float)totalObjects) * 100f;
+        percentage = ((float)currCount / totalObjects) * 100f;
 
         progressCount.text = percentage.ToString();
 
