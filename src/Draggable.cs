@@ -11,9 +11,9 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     public bool rightplace = false;
     public float speed;
     public GameObject[] Sprite;
-    private Vector3 pos1;
+    private Vector3 startPos;
     private Vector3 lastpos;
-    bool event_true;
+    bool isDragging;
     bool dragend;
     // Use this for initialization
     void Start()
@@ -21,13 +21,13 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         rightplace = false;
         // The start position is taken in local space but restored with DOAnchorPos, so the two
         // match only when the anchors make them the same.
-        pos1 = Sprite[0].transform.localPosition;
+        startPos = Sprite[0].transform.localPosition;
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (event_true)
+        if (isDragging)
         {
 
 
@@ -45,7 +45,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     public void OnDrag(PointerEventData eventData)
     {
 
-        event_true = true;
+        isDragging = true;
         dragend = false;
         lastpos = eventData.position;
         Sprite[0].transform.position = eventData.position;
@@ -56,12 +56,12 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     public void OnEndDrag(PointerEventData eventData)
     {
         dragend = true;
-        event_true = false;
+        isDragging = false;
         // rightplace is never set true here, so the piece always returns unless other code sets
         // it.
         if (!rightplace)
         {
-            Sprite[0].GetComponent<RectTransform>().DOAnchorPos(pos1, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
+            Sprite[0].GetComponent<RectTransform>().DOAnchorPos(startPos, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
             {
                 // Raycasts come back only after the return tween, so it can't be picked up again
                 // mid-slide.
@@ -71,7 +71,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     }
     public void returntoposition(GameObject obj)
     {
-        obj.GetComponent<RectTransform>().DOAnchorPos(pos1, 0).SetEase(Ease.Linear);
+        obj.GetComponent<RectTransform>().DOAnchorPos(startPos, 0).SetEase(Ease.Linear);
 
 
     }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class WayPoints : MonoBehaviour
 {
-    private Transform[] thaArray;
+    private Transform[] children;
     public Color rayColor = Color.red;
     public List<Transform> paht_objs = new List<Transform>();
 
@@ -14,12 +14,12 @@ public class WayPoints : MonoBehaviour
     {
         Gizmos.color = rayColor;
         // Children come back in hierarchy order, depth first. The root is skipped below.
-        thaArray = GetComponentsInChildren<Transform>();
+        children = GetComponentsInChildren<Transform>();
 
         // The list is rebuilt on every gizmo draw, so it only fills while gizmos are drawn.
         paht_objs.Clear();
 
-        foreach (Transform path_obj in thaArray)
+        foreach (Transform path_obj in children)
         {
             if (path_obj != transform)
             {

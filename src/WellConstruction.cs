@@ -19,7 +19,7 @@ public class WellConstruction : MonoBehaviour
 
     int total;
     int current;   
-    GameObject temp;
+    GameObject well;
     Vector3 currentPos;
     Vector3 currentScale;
     Vector3 orgScale;
@@ -32,12 +32,12 @@ public class WellConstruction : MonoBehaviour
         if (other.tag == "Well" && isAllow)
         {
             other.tag = "Untagged";
-            temp = other.gameObject;
+            well = other.gameObject;
 
             GameObject.FindGameObjectWithTag("Blinking").gameObject.SetActive(false);
 
             // The number of children sets both the number of pieces and the shrink step.
-            total = temp.transform.childCount;
+            total = well.transform.childCount;
             current = 0;
             orgScale = gameObject.transform.localScale;
 
@@ -91,24 +91,24 @@ public class WellConstruction : MonoBehaviour
         orgScale -= new Vector3(orgScale.x / total, orgScale.y / total, orgScale.z / total);
         transform.DOScale(orgScale, timeSpeed);
 
-        currentPos = temp.transform.GetChild(current).transform.position;
-        currentRot = temp.transform.GetChild(current).transform.rotation;
-        currentScale = temp.transform.GetChild(current).transform.localScale;
+        currentPos = well.transform.GetChild(current).transform.position;
+        currentRot = well.transform.GetChild(current).transform.rotation;
+        currentScale = well.transform.GetChild(current).transform.localScale;
 
         // Each clone borrows the child's mesh and material, then tweens from this object to the
         // child's position and scale.
-        GameObject sphere = Instantiate(placingPrefab, transform.position, currentRot);
-        sphere.GetComponent<MeshRenderer>().material = temp.transform.GetChild(current).GetComponent<MeshRenderer>().material;
-        sphere.transform.SetParent(temp.transform);
-        sphere.GetComponent<MeshFilter>().mesh = temp.transform.GetChild(current).GetComponent<MeshFilter>().mesh;
-        sphere.transform.rotation = currentRot;
-        sphere.transform.DOScaleX(currentScale.x, timeSpeed);
-        sphere.transform.DOScaleY(currentScale.y, timeSpeed);
-        sphere.transform.DOScaleZ(currentScale.z, timeSpeed);
+        GameObject piece = Instantiate(placingPrefab, transform.position, currentRot);
+        piece.GetComponent<MeshRenderer>().material = well.transform.GetChild(current).GetComponent<MeshRenderer>().material;
+        piece.transform.SetParent(well.transform);
+        piece.GetComponent<MeshFilter>().mesh = well.transform.GetChild(current).GetComponent<MeshFilter>().mesh;
+        piece.transform.rotation = currentRot;
+        piece.transform.DOScaleX(currentScale.x, timeSpeed);
+        piece.transform.DOScaleY(currentScale.y, timeSpeed);
+        piece.transform.DOScaleZ(currentScale.z, timeSpeed);
 
         // The next piece starts only when this one lands, so pieces appear one at a time in child
         // order.
-        sphere.transform.DOMove(currentPos, timeSpeed).OnComplete(() =>
+        piece.transform.DOMove(currentPos, timeSpeed).OnComplete(() =>
          {
              current++;
              ConstructionMagic(current);
