@@ -113,7 +113,7 @@ public class CranController : MonoBehaviour
                 if(yAxis>0.1f)
                 {
                     yAxis -= 0.05f;
-                    float scale = Mathf.Abs(0 - yAxis);
+                    float scale = Mathf.Abs(yAxis);
                     rope.transform.localScale = new Vector3(rope.transform.localScale.x, scale,rope.transform.localScale.z);
                 }
                 else
@@ -126,7 +126,7 @@ public class CranController : MonoBehaviour
                 if (yAxis < 10.61559f)
                 {
                     yAxis += 0.05f;
-                    float scale = Mathf.Abs(0 - yAxis);
+                    float scale = Mathf.Abs(yAxis);
                     rope.transform.localScale = new Vector3(rope.transform.localScale.x, scale, rope.transform.localScale.z);
                 }
                 else

@@ -169,9 +169,9 @@ public class MobileTowerCrane : MonoBehaviour {
                 yAxis -= 0.0001f;
 
                 
-               float np = Mathf.Abs(0 - yAxis);
+               float scale = Mathf.Abs(yAxis);
 
-                rope.transform.localScale = new Vector3(rope.transform.localScale.x, np, rope.transform.localScale.z);
+                rope.transform.localScale = new Vector3(rope.transform.localScale.x, scale, rope.transform.localScale.z);
 
                 
             }
@@ -190,9 +190,9 @@ public class MobileTowerCrane : MonoBehaviour {
                 
 
 
-                float np = (yAxis > 0) ? Mathf.Abs(0 - yAxis) : 0 - yAxis;
+                float scale = Mathf.Abs(yAxis);
 
-                rope.transform.localScale = new Vector3(rope.transform.localScale.x, np, rope.transform.localScale.z);
+                rope.transform.localScale = new Vector3(rope.transform.localScale.x, scale, rope.transform.localScale.z);
 
                
 
